@@ -16,7 +16,7 @@ public class highscore : MonoBehaviour
             string timestring = string.Empty;
 
 
-            if (waves != 2)
+            if (waves != 1)
             {
                 wavestring = "waves";
             }
