@@ -119,6 +119,7 @@ public class Upgrading : MonoBehaviour
         Movement.Is_dead = false;
 
         Movement.Damage_aura = 0;
+        System.Array.Clear(NdMapGenerator.Decorations);
     }
 
     public void Update()

@@ -43,10 +43,12 @@ public abstract class Play : IDisposable
 
     protected static GameObject[] All(string name) => Engine.Objects.Where(o => o.name == name && o.activeInHierarchy).ToArray();
 
-    // Starts a run from the Main Screen with the given map, quality and speed; returns once Battle1 is running.
+    // Starts a run from the Main Screen with the given map, quality and speed; returns on Battle1's first frame.
     protected void Battle(string map = "Grass", string quality = "High", string speed = "Fast")
     {
-        Run("click Play", "click " + map, "click " + quality, "click " + speed, "click Start", "wait 2");
+        Run("click Play", "click " + map, "click " + quality, "click " + speed, "click Start");
+        for (int i = 0; i < 100 && Engine.SceneName != "Battle1"; i++) Run("wait 0.02");
         Assert.Equal("Battle1", Engine.SceneName);
+        Run("wait 0.02");
     }
 }
