@@ -17,6 +17,7 @@ public abstract class Play : IDisposable
     protected Play()
     {
         Console.SetOut(output);
+        Movement.IsUpgrading = false;
         host = new Host(prefs, output);
     }
 
