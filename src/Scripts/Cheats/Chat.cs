@@ -55,6 +55,10 @@ public class Chat : MonoBehaviour
 
     void Update()
     {
+        if (godmode)
+        {
+            Movement.health = Movement.maxhealth;
+        }
 
         //Part of the script To Disable and Enable The chat
         if (Input.GetKeyDown(KeyCode.Slash))
@@ -126,6 +130,69 @@ public class Chat : MonoBehaviour
         else if (argument[0] == "/restart")
         {    
             NewGameButtons.StartGame();
+        }
+
+        else if (argument[0] == "/spawn")
+        {
+            GameObject entity = null;
+            if (argument.Length > 1)
+            {
+                if (argument[1] == "tofu") entity = Tofu;
+                else if (argument[1] == "broccoli") entity = Bocolui;
+                else if (argument[1] == "carrot") entity = Carrot;
+                else if (argument[1] == "xp") entity = small_xp;
+                else if (argument[1] == "bigxp") entity = big_xp;
+            }
+            nr = 1;
+
+            if (entity == null)
+            {
+                Invalid_Command("Unknown entity: use tofu, broccoli, carrot, xp or bigxp");
+            }
+            else if (argument.Length > 2 && (!int.TryParse(argument[2], out nr) || nr < 1))
+            {
+                Invalid_Command("The amount must be a whole number above 0");
+            }
+            else
+            {
+                for (int i = 0; i < nr; i++)
+                {
+                    Get_pos();
+                    ist = Instantiate(entity, player_pos, player_rot);
+                    ist.SetActive(true);
+                }
+            }
+        }
+
+        else if (argument[0] == "/god")
+        {
+            if (argument.Length > 1 && (argument[1] == "true" || argument[1] == "false"))
+            {
+                godmode = argument[1] == "true";
+            }
+            else
+            {
+                Invalid_Command("Use /god true or /god false");
+            }
+        }
+
+        else if (argument[0] == "/tp")
+        {
+            float x = 0, y = 0;
+            if (argument.Length > 2 && float.TryParse(argument[1], out x) && float.TryParse(argument[2], out y)
+                && x >= -200 && x <= 200 && y >= -80 && y <= 80)
+            {
+                player.transform.position = new Vector3(x, y, player.transform.position.z);
+            }
+            else
+            {
+                Invalid_Command("Not a position on the map: x from -200 to 200, y from -80 to 80");
+            }
+        }
+
+        else
+        {
+            Invalid_Command("Unknown command, type /help");
         }
        
         
