@@ -63,8 +63,8 @@ public class Host
             case "leave":
                 var target = GameObject.Find(arg);
                 if (target == null) { output.WriteLine("nothing named " + arg); return; }
-                foreach (var h in target.GetComponents<IPointerEnterHandler>()) if (command == "hover") h.OnPointerEnter(new PointerEventData());
-                foreach (var h in target.GetComponents<IPointerExitHandler>()) if (command == "leave") h.OnPointerExit(new PointerEventData());
+                if (command == "hover") foreach (var h in target.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(new PointerEventData());
+                else foreach (var h in target.GetComponents<IPointerExitHandler>()) h.OnPointerExit(new PointerEventData());
                 Engine.Frame();
                 break;
             case "slide":

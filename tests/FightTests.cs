@@ -74,7 +74,7 @@ public class FightTests : Play
         var before = orb.position;
         Run("wait 0.3");
         Assert.Equal(1.8f, Vector3.Distance(orb.position, pivot), 2);
-        Assert.Equal(1.8f * 2 * System.MathF.Sin(240 * 0.3f / 2 * Mathf.Deg2Rad), Vector3.Distance(orb.position, before), 2);
+        Assert.Equal(1.8f * 2 * System.MathF.Sin(240 * 0.3f / 2 * System.MathF.PI / 180), Vector3.Distance(orb.position, before), 2);
 
         var barrel = Spawn(Map.barrel, pivot + (orb.position - pivot) * 1.2f).GetComponent<BarrelAI>();
         Run("wait 0.04");
@@ -238,7 +238,7 @@ public class FightTests : Play
         Run("wait 0.04");
         Assert.Equal(60, Movement.health, 0);
         Assert.True(particles.activeSelf);
-        Assert.Equal(Vector3.zero, apple.transform.localScale);
+        Assert.Equal(new Vector3(0, 0, 0), apple.transform.localScale);
         Run("wait 2");
         Assert.True(apple == null);
 
