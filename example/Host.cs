@@ -57,7 +57,7 @@ public class Host
                 else if (button != null && button.GetComponents<IPointerDownHandler>().Length > 0)
                     foreach (var h in button.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
                 else { output.WriteLine("no button " + arg); return; }
-                Engine.Frame();
+                Frame();
                 break;
             case "hover":
             case "leave":
@@ -65,25 +65,25 @@ public class Host
                 if (target == null) { output.WriteLine("nothing named " + arg); return; }
                 if (command == "hover") foreach (var h in target.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(new PointerEventData());
                 else foreach (var h in target.GetComponents<IPointerExitHandler>()) h.OnPointerExit(new PointerEventData());
-                Engine.Frame();
+                Frame();
                 break;
             case "slide":
                 var parts = arg.Split(' ');
                 var slider = GameObject.Find(parts[0])?.GetComponent<UiSlider>();
                 if (slider == null || parts.Length < 2) { output.WriteLine("no slider " + arg); return; }
                 slider.onValueChanged(Number(parts[1]));
-                Engine.Frame();
+                Frame();
                 break;
             case "key":
                 if (!Enum.TryParse(arg, out KeyCode key)) { output.WriteLine("no key " + arg); return; }
                 Input.Press(key);
-                Engine.Frame();
+                Frame();
                 break;
             case "type":
                 var field = Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<TMP_InputField>()).FirstOrDefault(f => f.isFocused);
                 if (field == null) { output.WriteLine("no input field has the focus"); return; }
                 field.text += arg;
-                Engine.Frame();
+                Frame();
                 break;
             case "move":
                 var axes = arg.Split(' ');
@@ -106,6 +106,14 @@ public class Host
                 output.WriteLine("unknown command " + command);
                 break;
         }
+    }
+
+    // One frame; when it loads a scene, that scene's first frame too, as the screen then shows it.
+    static void Frame()
+    {
+        var scene = Engine.SceneName;
+        Engine.Frame();
+        if (Engine.SceneName != scene) Engine.Frame();
     }
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
