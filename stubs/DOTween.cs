@@ -11,7 +11,6 @@ namespace DG.Tweening
 
     public class Tweener
     {
-        internal Func<float> getter;
         internal Action<float> setter;
         internal float from, to, duration, elapsed;
         internal Ease ease = Ease.OutQuad;
@@ -56,7 +55,7 @@ namespace DG.Tweening
 
         internal static Tweener Add(Func<float> getter, Action<float> setter, float endValue, float duration, Transform target)
         {
-            var t = new Tweener { getter = getter, setter = setter, from = getter(), to = endValue, duration = duration, target = target };
+            var t = new Tweener { setter = setter, from = getter(), to = endValue, duration = duration, target = target };
             tweens.Add(t);
             return t;
         }
