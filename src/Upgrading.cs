@@ -117,6 +117,8 @@ public class Upgrading : MonoBehaviour
         Movement.LevelCounter = 1;
         IconManager.AttackNumber = 1;
         Movement.Is_dead = false;
+        Movement.IsUpgrading = false;
+        Time.timeScale = 1f;
 
         Movement.Damage_aura = 0;
         System.Array.Clear(NdMapGenerator.Decorations);

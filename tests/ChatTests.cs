@@ -47,6 +47,22 @@ public class ChatTests : Play
     }
 
     [Fact]
+    public void RestartWhileTheCardsAreUpStartsARunThatLevelsUpAgain()
+    {
+        Battle();
+        Say("spawn bigxp");
+        Run("key Escape", "move 0 1", "wait 0.5", "move 0 0");
+        Assert.True(Movement.IsUpgrading);
+        Say("restart");
+        Run("wait 3");
+        Assert.Equal("Battle1", Engine.SceneName);
+        Say("spawn bigxp");
+        Run("key Escape", "move 0 1", "wait 0.5");
+        Assert.Equal(2, Movement.LevelCounter);
+        Assert.True(Movement.IsUpgrading);
+    }
+
+    [Fact]
     public void WrongCommandsAnswerWithAReasonAndChangeNothing()
     {
         Battle();

@@ -17,7 +17,6 @@ public abstract class Play : IDisposable
     protected Play()
     {
         Console.SetOut(output);
-        Movement.IsUpgrading = false;
         host = new Host(prefs, output);
     }
 
