@@ -49,7 +49,7 @@ public static class BattleScene
             orbs[n - 1] = Obj("OrbPivot" + n);
             for (int k = 0; k < n; k++)
             {
-                var at = Quaternion.Euler(0, 0, 360f / n * k) * new Vector3(0, 1.8f, 0);
+                var at = Quaternion.Euler(0, 0, 360f / n * k) * new Vector3(0, 1.2f, 0);
                 Hits(Collider<BaseAttackAI>(Sprite("Orb", orbs[n - 1].transform, at.x, at.y), 0.35f, "Untagged"));
             }
             orbs[n - 1].SetActive(n == 1);

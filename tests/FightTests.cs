@@ -73,8 +73,8 @@ public class FightTests : Play
         var pivot = Player.position + new Vector3(0, 0.5f, 0);
         var before = orb.position;
         Run("wait 0.3");
-        Assert.Equal(1.8f, Vector3.Distance(orb.position, pivot), 2);
-        Assert.Equal(1.8f * 2 * System.MathF.Sin(240 * 0.3f / 2 * System.MathF.PI / 180), Vector3.Distance(orb.position, before), 2);
+        Assert.Equal(1.2f, Vector3.Distance(orb.position, pivot), 2);
+        Assert.Equal(1.2f * 2 * System.MathF.Sin(240 * 0.3f / 2 * System.MathF.PI / 180), Vector3.Distance(orb.position, before), 2);
 
         var barrel = Spawn(Map.barrel, pivot + (orb.position - pivot) * 1.2f).GetComponent<BarrelAI>();
         Run("wait 0.04");
@@ -82,6 +82,11 @@ public class FightTests : Play
         Assert.Equal(0.7f, barrel.GetComponent<SpriteRenderer>().material.color.a);
         Run("wait 0.4");
         Assert.Equal(1f, barrel.GetComponent<SpriteRenderer>().material.color.a);
+
+        // Enemies at MeleeFollow's range above and below the player are both hit at each turn.
+        var tofu = new[] { 1, -1 }.Select(y => Spawn(Enemies.tofu, Player.position + new Vector3(0, y, 0))).ToArray();
+        Run("wait 3");
+        Assert.All(tofu, t => Assert.True(t == null));
     }
 
     [Theory]
@@ -94,6 +99,7 @@ public class FightTests : Play
     {
         Battle();
         Player.position = new Vector3(0, 200, 0);
+        AttackController.OrbitDamage = 0; // the orb may touch the barrel first
         Choose(category, 1);
         GameObject hit = null;
         for (int i = 0; i < 500 && hit == null; i++)
