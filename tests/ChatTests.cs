@@ -8,16 +8,6 @@ public class ChatTests : Play
 
     string Say(string command) => Run("key Slash", "type " + command, "key Return", "show");
 
-    // Plays on for that many half seconds or until the player dies, taking the first card at each level-up.
-    void Fight(int halves)
-    {
-        for (int i = 0; i < halves && !Movement.Is_dead; i++)
-        {
-            Run("wait 0.5");
-            if (Find("Upgrade1") != null) Run("click Upgrade1");
-        }
-    }
-
     [Fact]
     public void ChatEchoesRunsTheHelpedCommandsAndFreezesThePlayer()
     {
@@ -43,11 +33,11 @@ public class ChatTests : Play
         Assert.All(tofu.Where(t => t != null), t => Assert.InRange(Vector3.Distance(t.transform.position, Player.position), 0.5f, 1.1f));
         Say("god true");
         Say("spawn carrot 10");
-        Fight(20);
+        Survive(10);
         Assert.False(Movement.Is_dead);
         Say("god false");
         Say("spawn carrot 10");
-        Fight(40);
+        Survive(20);
         Assert.True(Movement.Is_dead);
 
         Say("restart");

@@ -19,16 +19,6 @@ public class FightTests : Play
 
     static GameObject[] Clones(params string[] names) => names.SelectMany(n => All(n + "(Clone)")).ToArray();
 
-    // Plays on for that much game time, taking the first card at each level-up.
-    void Survive(float seconds)
-    {
-        for (float end = TimeManager.time + seconds; TimeManager.time < end && Engine.SceneName == "Battle1";)
-        {
-            Run("wait 0.5");
-            if (Find("Upgrade1") != null) Run("click Upgrade1");
-        }
-    }
-
     // Levels up and takes the given upgrade on the first card.
     void Choose(int category, int type)
     {

@@ -43,6 +43,16 @@ public abstract class Play : IDisposable
 
     protected static GameObject[] All(string name) => Engine.Objects.Where(o => o.name == name && o.activeInHierarchy).ToArray();
 
+    // Plays on for that much game time or until the player dies, taking the first card at each level-up.
+    protected void Survive(float seconds)
+    {
+        for (float end = TimeManager.time + seconds; TimeManager.time < end && Engine.SceneName == "Battle1" && !Movement.Is_dead;)
+        {
+            Run("wait 0.5");
+            if (Find("Upgrade1") != null) Run("click Upgrade1");
+        }
+    }
+
     // Starts a run from the Main Screen with the given map, quality and speed; returns on Battle1's first frame.
     protected void Battle(string map = "Grass", string quality = "High", string speed = "Fast")
     {
