@@ -98,6 +98,8 @@ public class Movement : MonoBehaviour
 
     //dash
     public bool DoDash;
+    //dash key pressed since the last physics step
+    private bool DashPressed;
     public static float DashCooldown = 3f;
     public static float DashSpeed = 2f;
     public static float DashDuration = 0.2f;
@@ -165,6 +167,7 @@ public class Movement : MonoBehaviour
         DisplayBars();
         StatsDisplay();
         UpdateXp();
+        DashPressed |= Input.GetKeyDown(KeyCode.Space) && Time.timeScale > 0f;
         //check death
             if (Movement.health <= 0f && !Is_dead)
             {
@@ -228,6 +231,7 @@ public class Movement : MonoBehaviour
         {   
             CameraMove();
         }
+        DashPressed = false;
     }
 
     public static void Shuffle(int type){
@@ -532,7 +536,7 @@ public class Movement : MonoBehaviour
         float hori = Input.GetAxis("Horizontal");
         float verti = Input.GetAxis("Vertical");
 
-        if (Input.GetKeyDown(KeyCode.Space) && !DoDash){
+        if ((Input.GetKeyDown(KeyCode.Space) || DashPressed) && !DoDash){
             DoDash = true;
             techspeed = speed*DashSpeed;
             StartCoroutine(StopDash());
@@ -647,7 +651,7 @@ public class Movement : MonoBehaviour
 
     public IEnumerator RegenHealth(){
         if (health < maxhealth){
-            health += regenmultiplier;
+            health = Mathf.Min(health + regenmultiplier, maxhealth);
         }
         yield return new WaitForSeconds((1/regen)*regenmultiplier);
         if ((1/regen)*regenmultiplier < 0.02f){
