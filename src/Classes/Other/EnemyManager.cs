@@ -190,15 +190,15 @@ public class EnemyManager : MonoBehaviour
 
     private GameObject EnemyType()
     {
-        float BroochCh = Mathf.Max(100-(waves*2), 10);
-        float TofuCh = Mathf.Min(waves*2, 90);
+        float TofuCh = Mathf.Max(100-(waves*2), 10);
+        float BroochCh = Mathf.Min(waves*2, 90);
 
         if (EnemyChances.Count > 0)
         {
             EnemyChances.Clear();
         }
-        EnemyChances.Add(Tuple.Create(BroochCh, tofu));
-        EnemyChances.Add(Tuple.Create(TofuCh, broccoli));
+        EnemyChances.Add(Tuple.Create(TofuCh, tofu));
+        EnemyChances.Add(Tuple.Create(BroochCh, broccoli));
         EnemyChances.Sort((p, q) => p.Item1.CompareTo(q.Item1));
 
 
