@@ -43,5 +43,8 @@ namespace Discord
         {
             while (activities.pending.Count > 0) activities.pending.Dequeue()();
         }
+
+        // Lets go of the connection: requests not yet answered are dropped.
+        public void Dispose() => activities.pending.Clear();
     }
 }

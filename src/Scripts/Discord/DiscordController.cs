@@ -29,6 +29,11 @@ public class DiscordController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        discord.RunCallbacks();
+        discord?.RunCallbacks();
+    }
+
+    void OnDestroy()
+    {
+        discord?.Dispose();
     }
 }
