@@ -121,7 +121,7 @@ public class Upgrading : MonoBehaviour
         Time.timeScale = 1f;
 
         Movement.Damage_aura = 0;
-        System.Array.Clear(NdMapGenerator.Decorations);
+        System.Array.Clear(NdMapGenerator.Decorations, 0, NdMapGenerator.Decorations.Length);
     }
 
     public void Update()
