@@ -172,6 +172,8 @@ namespace UnityEngine
 
         // Runs the routine at once up to its first yield, then from the frame loop.
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.Start(this, routine);
+
+        public void StopCoroutine(Coroutine routine) => routine.done = true;
     }
 
     public class Transform : Component

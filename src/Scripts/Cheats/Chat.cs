@@ -25,6 +25,7 @@ public class Chat : MonoBehaviour
     int nr;
 
     bool godmode;
+    Coroutine reset_text;
     // Start is called before the first frame update
     void Start()
     {
@@ -98,7 +99,8 @@ public class Chat : MonoBehaviour
                 chat_text.SetText("* " + chat.text);//Show the message to the chat
             }
             chat.text = string.Empty;
-            StartCoroutine(Reset_text(10));
+            if (reset_text != null) StopCoroutine(reset_text); //an older message's clear would wipe this one early
+            reset_text = StartCoroutine(Reset_text(10));
 
         }
 
