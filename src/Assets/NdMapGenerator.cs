@@ -242,13 +242,13 @@ public class NdMapGenerator : MonoBehaviour
             if (UnityEngine.Random.Range(1, 40) <= 10)
             {
                 int x1, y1;
-                x1 = UnityEngine.Random.Range(1, 2);
-                y1 = UnityEngine.Random.Range(1, 2);
+                x1 = UnityEngine.Random.Range(1, 3);
+                y1 = UnityEngine.Random.Range(1, 3);
                 int countx = 10;
                 while (Decorations[LastX + x1 + Dec_Eq, LastY + y1 + Dec_Eq] == 1)
                 {
-                    x1 = UnityEngine.Random.Range(1, 2);
-                    y1 = UnityEngine.Random.Range(1, 2);
+                    x1 = UnityEngine.Random.Range(1, 3);
+                    y1 = UnityEngine.Random.Range(1, 3);
                     countx--;
                     if (countx == 0)
                     {
