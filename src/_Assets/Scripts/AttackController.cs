@@ -486,7 +486,7 @@ public class AttackController : MonoBehaviour
                     float time = Random.Range(1.0f, 2.5f);
                     StartCoroutine(DestroyObj(Instantiated, time));
                     // Delays down number of elements
-                    StartCoroutine(kok(time));
+                    StartCoroutine(CountDropGone(time));
 
 
                     // Moves prefab (snowball effect until dagger gets to max distance & gets destroyed)
@@ -515,7 +515,7 @@ public class AttackController : MonoBehaviour
         }
     }
 
-    public IEnumerator kok(float time)
+    public IEnumerator CountDropGone(float time)
     {
         yield return new WaitForSeconds(time);
         drops--;
