@@ -131,7 +131,7 @@ public class Movement : MonoBehaviour
 
         int randx = UnityEngine.Random.Range(-30, 30);
         int randy = UnityEngine.Random.Range(-12, 12);
-        Vector3 start_pos = new Vector3((float)randx, (float)randy, 0f);
+        Vector3 start_pos = new Vector3(randx, randy, 0f);
         gameObject.transform.position = start_pos;
         NdMapGenerator.Decorations[randx + NdMapGenerator.Dec_Eq, randy + NdMapGenerator.Dec_Eq] = 1;
         NdMapGenerator.Decorations[randx + 1 + NdMapGenerator.Dec_Eq, randy + NdMapGenerator.Dec_Eq] = 1;
@@ -248,7 +248,7 @@ public class Movement : MonoBehaviour
             }
             else
             {
-                float additional = (float)(6 - IconManager.AttackNumber);
+                float additional = 6 - IconManager.AttackNumber;
                 if (percent <= 25+additional*12)
                 {
                     cat = 2;
@@ -373,7 +373,7 @@ public class Movement : MonoBehaviour
             }
 
             else if (cat==4){
-                if (ty==1 && (Upgrading.upg[4,1]>=1 || Upgrading.upg[4,1]>=1 || IconManager.AttackNumber>=max_attacks)){
+                if (ty==1 && (Upgrading.upg[4,1]>=1 || IconManager.AttackNumber>=max_attacks)){
                     continue;
                 }
                 if (ty==2 && Upgrading.upg[4,2]>=4){
@@ -601,10 +601,10 @@ public class Movement : MonoBehaviour
 
     private void DisplayBars(){
         Vector3 xpsize = XpFill.transform.localScale;
-        xpsize.x = (float)Math.Min(1,Movement.xpcount/this.LevelThreshold)*XPScale.x;
+        xpsize.x = Math.Min(1,Movement.xpcount/this.LevelThreshold)*XPScale.x;
         XpFill.transform.localScale = xpsize;
         Vector3 hpsize = HpBarfill.transform.localScale;
-        hpsize.x = (float)Math.Min(1,health/maxhealth)*HPScale.x;
+        hpsize.x = Math.Min(1,health/maxhealth)*HPScale.x;
         HpBarfill.transform.localScale = hpsize;
     }
 
@@ -636,14 +636,14 @@ public class Movement : MonoBehaviour
         int x1 = amount%5;
         int x2 = amount/5;
         for (int i=1; i<=x1; i++){
-            float rand_x = UnityEngine.Random.Range((float)(-1.1),(float)(1.1));
-            float rand_y = UnityEngine.Random.Range((float)(-1.1),(float)(1.1));
+            float rand_x = UnityEngine.Random.Range(-1.1f,1.1f);
+            float rand_y = UnityEngine.Random.Range(-1.1f,1.1f);
             GameObject xpgive = Instantiate(xp, new Vector3(pos.x+rand_x,pos.y+rand_y,-0.6f), xp.transform.rotation);
             xpgive.SetActive(true);
         }
         for (int i=1; i<=x2; i++){
-            float rand_x = UnityEngine.Random.Range((float)(-1.1),(float)(1.1));
-            float rand_y = UnityEngine.Random.Range((float)(-1.1),(float)(1.1));
+            float rand_x = UnityEngine.Random.Range(-1.1f,1.1f);
+            float rand_y = UnityEngine.Random.Range(-1.1f,1.1f);
             GameObject xpgive = Instantiate(bigxp, new Vector3(pos.x+rand_x,pos.y+rand_y,-0.6f), bigxp.transform.rotation);
             xpgive.SetActive(true);
         }
