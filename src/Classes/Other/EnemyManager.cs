@@ -38,64 +38,64 @@ public class EnemyManager : MonoBehaviour
     public IEnumerator DisplayWave()
     {
         yield return new WaitForSeconds(2);
-        Color VictimColor = wavedisplay.faceColor;
+        Color TextColor = wavedisplay.faceColor;
 
-        VictimColor.a = 0;
+        TextColor.a = 0;
 
-        wavedisplay.faceColor = VictimColor;
+        wavedisplay.faceColor = TextColor;
         
         wavedisplay.SetText("You have " + wavetimes + " seconds to prepare!");
 
         for (int i = 0; i < 11; i++)
         {
-            while (VictimColor.a < 1f)
+            while (TextColor.a < 1f)
             {
-                VictimColor.a += 0.01f;
-                wavedisplay.faceColor = VictimColor;
+                TextColor.a += 0.01f;
+                wavedisplay.faceColor = TextColor;
                 yield return new WaitForSeconds(0.008f);
             }
-            while (VictimColor.a > 0.25f)
+            while (TextColor.a > 0.25f)
             {
-                VictimColor.a -= 0.01f;
-                wavedisplay.faceColor = VictimColor;
+                TextColor.a -= 0.01f;
+                wavedisplay.faceColor = TextColor;
                 yield return new WaitForSeconds(0.008f);
             }
             
         }
-        while (VictimColor.a > 0)
+        while (TextColor.a > 0)
         {
-            VictimColor.a -= 0.01f;            
-            wavedisplay.faceColor = VictimColor;
+            TextColor.a -= 0.01f;            
+            wavedisplay.faceColor = TextColor;
             yield return new WaitForSeconds(0.008f);
         }
 
-        VictimColor.a = 0;
-        wavedisplay.faceColor = VictimColor;
+        TextColor.a = 0;
+        wavedisplay.faceColor = TextColor;
     }
 
     public IEnumerator FlickWaves()
     {
-        Color VictimColor = wavedisplay.faceColor;
+        Color TextColor = wavedisplay.faceColor;
         for (int i = 0; i < 6; i++)
         {
-            while (VictimColor.a < 1f)
+            while (TextColor.a < 1f)
             {
-                VictimColor.a += 0.01f;
-                wavedisplay.faceColor = VictimColor;
+                TextColor.a += 0.01f;
+                wavedisplay.faceColor = TextColor;
                 yield return new WaitForSeconds(0.008f);
             }
-            while (VictimColor.a > 0.25f)
+            while (TextColor.a > 0.25f)
             {
-                VictimColor.a -= 0.01f;
-                wavedisplay.faceColor = VictimColor;
+                TextColor.a -= 0.01f;
+                wavedisplay.faceColor = TextColor;
                 yield return new WaitForSeconds(0.008f);
             }
 
         }
-        while (VictimColor.a > 0)
+        while (TextColor.a > 0)
         {
-            VictimColor.a -= 0.01f;
-            wavedisplay.faceColor = VictimColor;
+            TextColor.a -= 0.01f;
+            wavedisplay.faceColor = TextColor;
             yield return new WaitForSeconds(0.008f);
         }
     }
@@ -109,9 +109,9 @@ public class EnemyManager : MonoBehaviour
         }
         if (Movement.Is_dead == true)
         {
-            Color VictimColor = wavedisplay.faceColor;
-            VictimColor.a = 1;
-            wavedisplay.faceColor = VictimColor;
+            Color TextColor = wavedisplay.faceColor;
+            TextColor.a = 1;
+            wavedisplay.faceColor = TextColor;
             
         }
         if (TimeManager.ActualTime == addtime)
