@@ -5,64 +5,64 @@ using UnityEngine;
 public class LavaRainAttackAI : MonoBehaviour
 {
     // Attack object to underground drops
-    void OnTriggerEnter2D(Collider2D Attacker)
+    void OnTriggerEnter2D(Collider2D collision)
     {
         // Checks what it is hitting
 
-        if (Attacker.CompareTag("LootBox"))
+        if (collision.CompareTag("LootBox"))
         {
             // Do damage to dumb box
 
             // Damage
-            BarrelAI health = Attacker.gameObject.GetComponent<BarrelAI>();
+            BarrelAI health = collision.gameObject.GetComponent<BarrelAI>();
             health.health -= AttackController.RainDamage;
 
             // Health bar animation
-            StartCoroutine(Movement.DamageTaken(Attacker.gameObject));
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
         }
 
         // Do damage to big dumb box
-        else if (Attacker.CompareTag("BigLootBox"))
+        else if (collision.CompareTag("BigLootBox"))
         {
             // Damage
-            RareBarrelAI health = Attacker.gameObject.GetComponent<RareBarrelAI>();
+            RareBarrelAI health = collision.gameObject.GetComponent<RareBarrelAI>();
             health.health -= AttackController.RainDamage;
 
             // Health bar animation
-            StartCoroutine(Movement.DamageTaken(Attacker.gameObject));
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
         }
 
         // Do damage to boss 1
-        else if(Attacker.CompareTag("Enemy"))
+        else if(collision.CompareTag("Enemy"))
         {
             // Damage
-            BroccoliAI health = Attacker.gameObject.GetComponent<BroccoliAI>();
+            BroccoliAI health = collision.gameObject.GetComponent<BroccoliAI>();
             health.health -= AttackController.RainDamage;
 
             // Health bar animation
-            StartCoroutine(Movement.DamageTaken(Attacker.gameObject));
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
         }
-        else if(Attacker.CompareTag("SmallEnemy"))
+        else if(collision.CompareTag("SmallEnemy"))
         {
             // Do damage to small boss (common red)
 
             // Damage
-            TofuAI health = Attacker.gameObject.GetComponent<TofuAI>();
+            TofuAI health = collision.gameObject.GetComponent<TofuAI>();
             health.health -= AttackController.RainDamage * Movement.crit();
 
             // Health bar animation
-            StartCoroutine(Movement.DamageTaken(Attacker.gameObject));
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
         }
-        else if(Attacker.CompareTag("BigEnemy"))
+        else if(collision.CompareTag("BigEnemy"))
         {
             // Do damage to large boss (common violet)
 
             // Damage
-            CarrotAI health = Attacker.gameObject.GetComponent<CarrotAI>();
+            CarrotAI health = collision.gameObject.GetComponent<CarrotAI>();
             health.health -= AttackController.RainDamage * Movement.crit();
 
             // Health bar animation
-            StartCoroutine(Movement.DamageTaken(Attacker.gameObject));
+            StartCoroutine(Movement.DamageTaken(collision.gameObject));
         }
     }
 }
