@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 
-public class StatsManager : MonoBehaviour, IPointerEnterHandler, IEventSystemHandler, IPointerExitHandler
+public class StatsManager : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
     public bool mode;
     private float x1;
