@@ -26,8 +26,7 @@ public class FirePulseAI : MonoBehaviour
         }
 
         // Keeps collider on the player, offset along y axis
-        Vector3 ringcircle = transform.position;
-        ringcircle = player.transform.position;
+        Vector3 ringcircle = player.transform.position;
         ringcircle.y -= Upgrading.ringoffset;
         ringcircle.x += 0.05f; // magic num
         ringcircle.z = 0.01f;
