@@ -22,8 +22,7 @@ public class Despawn : MonoBehaviour
             if(gameObject.activeSelf)
             {
                 // Destroys object after a time threshold
-                if(gameObject.activeSelf)
-                    Destroy(gameObject);
+                Destroy(gameObject);
             }
         }
     }
